@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public enum GameState { Normal, Battle }
+public enum Direction { Up, Down, Left, Right }
 
 public static class Game
 {
@@ -45,5 +46,10 @@ public static class Game
     public static void Remove<T>(T value) where T : Object
     {
         objects.Remove(value);
+    }
+
+    public static T Get<T>() where T : Object
+    {
+        return objects.Find(o => o is T) as T;
     }
 }
