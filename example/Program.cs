@@ -90,8 +90,10 @@ public static class Program
 
     static bool Visible(Transform t)
     {
-        CanvasGroup group = t == null ? null : t.GetComponent<CanvasGroup>();
-        return t == null || (group == null || group.alpha > 0) && Visible(t.parent);
+        if (t == null)
+            return true;
+        CanvasGroup group = t.GetComponent<CanvasGroup>();
+        return (group == null || group.alpha > 0) && Visible(t.parent);
     }
 
     static string Label(Button button)
