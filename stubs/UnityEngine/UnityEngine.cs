@@ -100,8 +100,12 @@ namespace UnityEngine
         {
             foreach (Component c in components.ToArray())
             {
+                MonoBehaviour behaviour = c as MonoBehaviour;
+                if (behaviour == null || !behaviour.enabled)
+                    continue;
+
                 MethodInfo method = c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (method != null && c is MonoBehaviour && ((MonoBehaviour)c).enabled)
+                if (method != null)
                     method.Invoke(c, args);
             }
         }
